@@ -1,0 +1,6 @@
+public class Taskcondition
+{
+    public int Index;
+    public int UnlockTheDistance;
+    public int UnlockTheStar;
+}
