@@ -100,4 +100,6 @@ public enum UIWindowID
     Playingwindow
 }
 
-delegate void UpdatePosition();
+public enum UITipID
+{
+}

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using quavovo;
 
 public class SceneMgr : MonoBehaviour {
     static SceneMgr _instance;
