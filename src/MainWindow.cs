@@ -71,7 +71,7 @@ public class MainWindow : MonoBehaviour
         // Swipes are turned off while the unlock hint is showing, meaning while limiting is true.
         if (UnlockHintUI.Instance != null)
         {
-            if (!UnlockHintUI.Instance.Getlimiting())
+            if (UnlockHintUI.Instance.Getlimiting())
             {
                 TouchLimiting = true;
             }

@@ -59,8 +59,8 @@ public class UnlockHintUI : MonoBehaviour
     public void GoMap()
     {
         limiting = false;
-        RoadMgr.Instance.JumpMap(CurrOpenMap);
         MapUI.Instance.JumpMap(CurrOpenMap);
+        RoadMgr.Instance.JumpMap(CurrOpenMap);
 
         // The last map in the config is the end of the list, and reaching it hides the right
         // arrow.
