@@ -110,6 +110,7 @@ public class ControlPlayer : MonoBehaviour {
             if(_offset.x>=0.05f || _offset.x<=-0.05f)
             {
                 CarScar.SetActive(true);
+                StartSound();
                 RotateCar();
             }
             else
@@ -157,7 +158,7 @@ public class ControlPlayer : MonoBehaviour {
             {
                 BrakeAudio= SoundSys.Instance.PlayBrake();
             }
-            else if(BrakeAudio.isPlaying)
+            else if(!BrakeAudio.isPlaying)
             {
                 BrakeAudio= SoundSys.Instance.PlayBrake();
             }

@@ -168,12 +168,15 @@ public class SoundSys : MonoBehaviour
         MainBg.Stop();
     }
     /// <summary>
-    /// The brake source is played even when sound is switched off, and it is returned so the caller
-    /// can stop it.
+    /// Like every other sound, the brake plays only while sound is switched on; the source is
+    /// returned either way so the caller can stop it.
     /// </summary>
     public AudioSource  PlayBrake()
     {
-        brakeClip.Play();
+        if (isOppenState)
+        {
+            brakeClip.Play();
+        }
         return brakeClip;
     }
 
