@@ -120,7 +120,7 @@ public static class GameScene
         playerObject.AddComponent<Rigidbody>();
         ControlPlayer control = playerObject.AddComponent<ControlPlayer>();
         control.FollowMode = follow.transform;
-        control.TheSensitivity = 300f;
+        control.TheSensitivity = 150f;
         control.CarScar = Make("CarScar", playerObject.transform, false);
         chaser.FollowCurrentPos = Make("FollowPos", playerObject.transform).transform;
         chaser.FollowCurrentPos.position = new Vector3(-360f, 0f, 238f);

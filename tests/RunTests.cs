@@ -126,8 +126,8 @@ public class RunTests
         TestGame.StartRun();
         float x = Car.transform.position.x;
         GameHost.Drag(50f);
-        // 5 frames of 10 px at sensitivity 300 and speed 60 turn 8.3 degrees; the release eases 1/12 back.
-        Assert.Equal(187.6f, Car.transform.localEulerAngles.y, 0);
+        // 5 frames of 10 px at sensitivity 150 and speed 60 turn 4.2 degrees; the release eases 1/12 back.
+        Assert.Equal(183.8f, Car.transform.localEulerAngles.y, 1);
         Assert.Equal(1, TestGame.Count("[sound] Brake"));
         Assert.False(ControlPlayer.Instance.CarScar.activeSelf);
         Assert.False(SoundSys.Instance.brakeClip.isPlaying);
