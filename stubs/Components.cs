@@ -65,10 +65,8 @@ namespace UnityEngine
                 float enter = 0f, exit = float.MaxValue;
                 for (int axis = 0; axis < 3 && enter <= exit; axis++)
                 {
-                    float o = axis == 0 ? ray.origin.x : axis == 1 ? ray.origin.y : ray.origin.z;
-                    float d = axis == 0 ? ray.direction.x : axis == 1 ? ray.direction.y : ray.direction.z;
-                    float min = (axis == 0 ? c.x - box.size.x / 2 : axis == 1 ? c.y - box.size.y / 2 : c.z - box.size.z / 2) - o;
-                    float max = (axis == 0 ? c.x + box.size.x / 2 : axis == 1 ? c.y + box.size.y / 2 : c.z + box.size.z / 2) - o;
+                    float o = Axis(ray.origin, axis), d = Axis(ray.direction, axis);
+                    float min = Axis(c - box.size / 2f, axis) - o, max = Axis(c + box.size / 2f, axis) - o;
                     if (Math.Abs(d) < 1e-6f)
                     {
                         if (min > 0f || max < 0f) exit = -1f;
@@ -86,6 +84,8 @@ namespace UnityEngine
             }
             return nearest < float.MaxValue;
         }
+
+        static float Axis(Vector3 v, int axis) => axis == 0 ? v.x : axis == 1 ? v.y : v.z;
     }
 
     /// <summary>A plain model: looks along +z and maps screen pixels to the plane in front of it at a fixed scale.</summary>
