@@ -35,6 +35,10 @@ public class MapItem : MonoBehaviour
     void Start()
     {
         periodicIndex = new List<int>();
+    }
+
+    void OnEnable()
+    {
         SceneMgr.Instance.onStartGame += StartGameLater;
     }
 

@@ -174,4 +174,21 @@ public class MenuTests
         Assert.True(Player.Instance.transform.position.z > 260f);
         Assert.True(Follow.Instance.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void AMapBrowsedAwayFromAndBackLosesItsLandmarkASecondAfterTheStart()
+    {
+        TestGame.ToMainScreen();
+        GameObject landmark = RoadMgr.Instance.GameMap[0].GetComponent<MapItem>().architecture;
+        Assert.True(GameHost.Click("Right"));
+        GameHost.Wait(1.1f);
+        Assert.True(GameHost.Click("Left"));
+        GameHost.Wait(1.1f);
+        Assert.True(GameHost.Click("StartGame"));
+        while (!SceneMgr.Instance.PlayGame) GameHost.Wait(0.1f);
+        GameHost.Wait(0.9f);
+        Assert.False(landmark == null);
+        GameHost.Wait(0.2f);
+        Assert.True(landmark == null);
+    }
 }
