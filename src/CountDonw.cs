@@ -14,6 +14,7 @@ public class CountDonw : MonoBehaviour
     void OnEnable()
     {
         totoleTime = time;
+        ReviveUI.enabled = false;
         StartCoroutine(CtrlStart());
     }
     

@@ -162,6 +162,7 @@ public class Follow : MonoBehaviour {
         //测试用时，更改状态
         speedstate=SpeedState.speedAdd;
         followtime=FollowSpeedTime.Idle;
+        IsUnderway=false;
         addtime=0;
         Vector3 currentPos = FollowCurrentPos.position;
         transform.position=currentPos;

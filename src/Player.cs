@@ -170,8 +170,11 @@ public class Player : MonoBehaviour
         if (up == MomentSpeedUp.off && !invincible)
         {
             // This stops every coroutine on this component, including a running boost before it
-            // can restore speed.
+            // can restore speed, so the star and speed-up gates that their coroutines reopen are
+            // opened here.
             StopAllCoroutines();
+            IsStarEat = false;
+            IsAddvalue = true;
             SoundSys.Instance.PlaySound(SoundType.crashClip);
             // Keeps the speed before the crash so PlayerReset can restore it.
             currentSpeed = moveSpeed;

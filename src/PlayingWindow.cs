@@ -99,13 +99,11 @@ public class PlayingWindow : MonoBehaviour {
         Follow.Instance.RecoverFollow();
         StartCoroutine(_timer());
         SceneMgr.Instance.reset();
-
-        flag = false;
     }
 
     /// <summary>
-    /// The flag guards against a double callback: only the first ad-finished call revives, and
-    /// Revive clears the flag again.
+    /// The flag guards against a double callback: only the first ad-finished call revives, and it
+    /// stays set for the rest of the run, which allows one revive.
     /// </summary>
     public void ADFinishRevive()
     {

@@ -64,7 +64,7 @@ public class TouchContrl : MonoBehaviour {
         if(fire&&started)
         {
             // Drags that began on any other object are ignored.
-            if(!player.name.Equals("player"))
+            if(player == null || !player.name.Equals("player"))
                 return;
             Move();
             isDrage=true;
@@ -74,7 +74,7 @@ public class TouchContrl : MonoBehaviour {
             isDrage=false;
         }
         // On release, both models ease back to facing yaw 180.
-        if(fire_up&&player.name.Equals("player"))
+        if(fire_up&&player != null&&player.name.Equals("player"))
         {
             RotationHoming(PlayerMove.transform);
             RotationHoming(FollowMode.transform);

@@ -250,8 +250,15 @@ public class RunTests
     public void ReviveAsksForTheAdAndBringsTheCarBackSafeFor2SecondsOncePerRun()
     {
         TestGame.ToMainScreen();
+        Row.DisAddSpeed = 20;
+        Row.AddValue = 5;
         TestGame.StartRun();
-        Die();
+        // The crash comes 0.1 s after a star and a speed gain, while both of their gates are closed.
+        while (Car.moveSpeed == Row.InitSpeed) GameHost.Wait(GameHost.FrameTime);
+        TestGame.Ahead(GenerateMgr.Instance.Star[0], 6f);
+        TestGame.Ahead(GenerateMgr.Instance.GameBarrier[0], 10f);
+        GameHost.Wait(0.5f);
+        Assert.True(Crashed);
         float z = Car.transform.position.z;
         int distance = Distance;
         GameHost.Wait(1.5f);
@@ -263,11 +270,18 @@ public class RunTests
         Assert.False(Crashed);
         Assert.False(TestGame.Shown("ReviveFrame"));
         Assert.Equal(z + Car.moveSpeed * GameHost.FrameTime, Car.transform.position.z, 1);
+        GameHost.Run("ad 1");
+        Assert.Equal(z + 2 * Car.moveSpeed * GameHost.FrameTime, Car.transform.position.z, 1);
         TestGame.Ahead(GenerateMgr.Instance.GameBarrier[0], 20f);
+        TestGame.Ahead(GenerateMgr.Instance.Star[0], 40f);
+        int revived = Distance;
         GameHost.Wait(1f);
         Assert.False(Crashed);
         Assert.True(Distance > distance + 10);
+        Assert.InRange(Distance - revived, 15, 18);
+        Assert.Equal(2, SceneData.Instance.GetCurrentData().currentStarNUm);
         GameHost.Wait(1f);
+        Assert.Equal(Row.InitSpeed + 10f, Car.moveSpeed);
         Die();
         GameHost.Wait(1f);
         Assert.False(TestGame.Shown("ReviveFrame"));
