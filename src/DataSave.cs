@@ -51,7 +51,7 @@ public class DataSave
     /// <param name="value">Value.</param>
     public void SetData(string key, int value)
     {
-        PlayerPrefs.SetInt(key, (int)value);
+        PlayerPrefs.SetInt(key, value);
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ public class EventDictionary<ID>
     {
         if (mBuffer.ContainsKey(id))
         {
-            mBuffer[id] = (Action)Delegate.Combine(mBuffer[id], act);
+            mBuffer[id] += act;
         }
         else
         {
@@ -49,9 +49,9 @@ public class EventDictionary<ID>
     {
         if (mBuffer.ContainsKey(id))
         {
-            // When the last handler is removed, Delegate.Remove returns null and the entry is
+            // When the last handler is removed, the delegate becomes null and the entry is
             // dropped, so Execute never calls a null delegate.
-            mBuffer[id] = (Action)Delegate.Remove(mBuffer[id], act);
+            mBuffer[id] -= act;
 
             if (mBuffer[id] == null)
             {

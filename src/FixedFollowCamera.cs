@@ -53,15 +53,15 @@ public class FixedFollowCamera : MonoBehaviour {
         if(!freazeX)
         {
             // The delegate is built once here, so changing the freeze flags later has no effect.
-            JudgePosition += new UpdatePosition(MoveX);
+            JudgePosition += MoveX;
         }
         if(!freazeY)
         {
-            JudgePosition += new UpdatePosition(MoveY);
+            JudgePosition += MoveY;
         }
         if(!freazeZ)
         {
-            JudgePosition += new UpdatePosition(MoveZ);
+            JudgePosition += MoveZ;
         }
     }
     /// <summary>
