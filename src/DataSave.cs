@@ -39,8 +39,7 @@ public class DataSave
     /// <param name="key">key.</param>
     public int GetData(string key)
     {
-        int value = PlayerPrefs.GetInt(key);
-        return value;
+        return PlayerPrefs.GetInt(key);
     }
 
 

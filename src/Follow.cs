@@ -164,8 +164,7 @@ public class Follow : MonoBehaviour {
         followtime=FollowSpeedTime.Idle;
         IsUnderway=false;
         addtime=0;
-        Vector3 currentPos = FollowCurrentPos.position;
-        transform.position=currentPos;
+        transform.position=FollowCurrentPos.position;
         // Faces yaw 180 like the player after a reset.
         transform.localEulerAngles=new Vector3(0,180,0);
     }

@@ -277,8 +277,7 @@ public class MainWindow : MonoBehaviour
     public void Refresh()
     {
         SoundSys.Instance.refresh();
-        bool flag = SoundManager.Instance.GetCurVoiceState();
-        voice_on_off.sprite = flag ? voice_on : voice_off;
+        voice_on_off.sprite = SoundManager.Instance.GetCurVoiceState() ? voice_on : voice_off;
     }
 
 }

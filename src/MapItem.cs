@@ -178,39 +178,27 @@ public class MapItem : MonoBehaviour
     {
         if (Map == MapType.GuangZhou)
         {
-            int[] Chunk = new int[4] { 0, 1, 2, 3 };
-
-            return Chunk;
+            return new int[4] { 0, 1, 2, 3 };
         }
         else if (Map == MapType.ShenZheng)
         {
-            int[] Chunk = new int[4] { 0, 1, 2, 3 };
-
-            return Chunk;
+            return new int[4] { 0, 1, 2, 3 };
         }
         else if (Map == MapType.ChengDu)
         {
-            int[] Chunk = new int[4] { 0, 1, 2, 3 };
-
-            return Chunk;
+            return new int[4] { 0, 1, 2, 3 };
         }
         else if (Map == MapType.ChongQing)
         {
-            int[] Chunk = new int[4] { 0, 1, 2, 3 };
-
-            return Chunk;
+            return new int[4] { 0, 1, 2, 3 };
         }
         else if (Map == MapType.ShangHai)
         {
-            int[] Chunk = new int[4] { 0, 1, 2, 3 };
-
-            return Chunk;
+            return new int[4] { 0, 1, 2, 3 };
         }
         else if (Map == MapType.BeiJing)
         {
-            int[] Chunk = new int[4] { 0, 1, 2, 3 };
-
-            return Chunk;
+            return new int[4] { 0, 1, 2, 3 };
         }
         return null;
     }

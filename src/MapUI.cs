@@ -44,8 +44,7 @@ public class MapUI : MonoBehaviour
     /// </summary>
     public City GetCity(int vlaue)
     {
-        City temCity = CityArray[vlaue].GetComponent<City>();
-        return temCity;
+        return CityArray[vlaue].GetComponent<City>();
     }
 
     /// <summary>

@@ -95,8 +95,7 @@ public class SceneMgr : MonoBehaviour {
 	}
 
     public MapType GetLastGameMap() {
-        MapType value = (MapType)DataSave.Instance.GetData("KEY_CURRENTGAMEMAP");
-        return value;
+        return (MapType)DataSave.Instance.GetData("KEY_CURRENTGAMEMAP");
     }
 
     public void AddUnlockedMap(string value) {
