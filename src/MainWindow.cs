@@ -177,7 +177,7 @@ public class MainWindow : MonoBehaviour
         Currmap = SceneMgr.Instance.GetCurrentLevelMap();
         if (dir == DirSwitch.Left)
         {
-            if ((int)Currmap == 0)
+            if (Currmap == MapType.GuangZhou)
             {
                 LeftSwitch.SetActive(false);
             }
