@@ -64,9 +64,9 @@ public class FollowCar : MonoBehaviour {
             // units along local z.
             StopAllCoroutines();
             Player.Instance.Die();
-            Vector3 Runpos2 = transform.localPosition;
-            Runpos2.z+=3;
-            transform.localPosition=Runpos2;
+            Vector3 pushedPos = transform.localPosition;
+            pushedPos.z+=3;
+            transform.localPosition=pushedPos;
 
         }
         else

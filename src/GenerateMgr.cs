@@ -135,9 +135,9 @@ public class GenerateMgr : MonoBehaviour
             }
             else
             {
-                GameObject tt = OutputProbability(Ranposition(), Track);
-                CarList.Add(tt);
-                CarorBitalTransfer(tt);
+                GameObject game = OutputProbability(Ranposition(), Track);
+                CarList.Add(game);
+                CarorBitalTransfer(game);
             }
             
         }
@@ -153,13 +153,13 @@ public class GenerateMgr : MonoBehaviour
     Vector3 Ranposition(bool synchronization = false)
     {
         int Seed = -1;
-        int rr = UnityEngine.Random.Range(0, GeneratePositionArray.Length);
-        randomPos = GeneratePositionArray[rr];
+        int laneIndex = UnityEngine.Random.Range(0, GeneratePositionArray.Length);
+        randomPos = GeneratePositionArray[laneIndex];
         randomPos.z = UnityEngine.Random.Range(20, 80);
-        float vv = randomPos.z - Last_z;
+        float zDifference = randomPos.z - Last_z;
         if (LastManufacture != randomPos)
         {
-            if (vv > 5 || vv < (-5))
+            if (zDifference > 5 || zDifference < (-5))
             {
                 if (synchronization)
                 {
@@ -189,7 +189,7 @@ public class GenerateMgr : MonoBehaviour
                 }
 
                 // This can never be true after the outer check passed.
-                if (vv <5 && vv > (-5))
+                if (zDifference <5 && zDifference > (-5))
                 {
                     Debug.Log("没有生效");
                 }
@@ -257,16 +257,16 @@ public class GenerateMgr : MonoBehaviour
     {
         if (SynchronizationProbability == 0)
             return;
-        int num = UnityEngine.Random.Range(1, 101);
-        if (num <= SynchronizationProbability) {
+        int Probability = UnityEngine.Random.Range(1, 101);
+        if (Probability <= SynchronizationProbability) {
             _Synchronization = true;
         } 
     }
 
     void CarSynchronization(GameObject[] games)
     {
-        int vv = UnityEngine.Random.Range(0, 2);
-        CarorBitalTransfer(vv == 0 ? games[0] : games[1]);
+        int Seed = UnityEngine.Random.Range(0, 2);
+        CarorBitalTransfer(Seed == 0 ? games[0] : games[1]);
     }
 
     /// <summary>
@@ -285,8 +285,8 @@ public class GenerateMgr : MonoBehaviour
         CarItem car = game.GetComponent<CarItem>();
         if (DeflectionProbability == 0)
             return;
-        int num = UnityEngine.Random.Range(1, 101);
-        if (num <= DeflectionProbability)
+        int Probability = UnityEngine.Random.Range(1, 101);
+        if (Probability <= DeflectionProbability)
         {
             car.ChangeLanes();
         }

@@ -106,8 +106,8 @@ public class MainWindow : MonoBehaviour
         // stored map id.
         for (int i = 0; i < preexistingMap.Count; i++)
         {
-            City tem = mapUI.GetCity(i);
-            tem.TheLock(true);
+            City city = mapUI.GetCity(i);
+            city.TheLock(true);
         }
         Player.Instance.SwitchPlayerCar((int)Currmap);
     }

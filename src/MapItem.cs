@@ -103,7 +103,7 @@ public class MapItem : MonoBehaviour
     /// </summary>
     private void OutputRoadList(int Chunkindex)
     {
-        GameObject obj;
+        GameObject road;
         RoadItem item;
         List<GameObject> Signal = new List<GameObject>();
         if (multigroup == MultigroupList.ListTr_1)
@@ -114,16 +114,16 @@ public class MapItem : MonoBehaviour
 
             for (int i = 1; i <= Roadsum; i++)
             {
-                obj = Instantiate(Track[Chunkindex]);
-                obj.transform.SetParent(this.transform);
+                road = Instantiate(Track[Chunkindex]);
+                road.transform.SetParent(this.transform);
 
                 currentParagraphRoad++;
                 // Each segment is 240 units long and currentParagraphRoad is never reset, so
                 // positions keep rising: the 5th segment built sits at z = 1200.
-                obj.transform.localPosition = new Vector3(0, 0, currentParagraphRoad * 240);
-                listTrack_2.Add(obj);
+                road.transform.localPosition = new Vector3(0, 0, currentParagraphRoad * 240);
+                listTrack_2.Add(road);
 
-                item = obj.GetComponent<RoadItem>();
+                item = road.GetComponent<RoadItem>();
                 item.mapitem = this;
                 // Index counts from 0 within its own group. CheckTheRoad compares it against that
                 // group's Count.
@@ -136,7 +136,7 @@ public class MapItem : MonoBehaviour
                 }
                 else
                 {
-                    Signal = GenerateMgr.Instance.RoadSignal(obj);
+                    Signal = GenerateMgr.Instance.RoadSignal(road);
                 }
             }
         }
@@ -148,13 +148,13 @@ public class MapItem : MonoBehaviour
 
             for (int i = 1; i <= Roadsum; i++)
             {
-                obj = Instantiate(Track[Chunkindex]);
-                obj.transform.SetParent(this.transform);
+                road = Instantiate(Track[Chunkindex]);
+                road.transform.SetParent(this.transform);
 
                 currentParagraphRoad++;
-                obj.transform.localPosition = new Vector3(0, 0, currentParagraphRoad * 240);
-                listTrack_1.Add(obj);
-                item = obj.GetComponent<RoadItem>();
+                road.transform.localPosition = new Vector3(0, 0, currentParagraphRoad * 240);
+                listTrack_1.Add(road);
+                item = road.GetComponent<RoadItem>();
                 item.mapitem = this;
                 item.Index = listTrack_1.Count - 1;
                 item.Roadlist = multigroup;
@@ -165,7 +165,7 @@ public class MapItem : MonoBehaviour
                 }
                 else
                 {
-                    Signal = GenerateMgr.Instance.RoadSignal(obj);
+                    Signal = GenerateMgr.Instance.RoadSignal(road);
                 }
             }
         }

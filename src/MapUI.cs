@@ -32,9 +32,9 @@ public class MapUI : MonoBehaviour
         // Fills each city's unlock text from the task data; city index i is taken as MapType i.
         for (int i = 0; i < CityArray.Length; i++)
         {
-            City tem = CityArray[i].GetComponent<City>();
+            City city = CityArray[i].GetComponent<City>();
             taskcondition = TaskData.Instance.GetMapTaskcondition((MapType)i);
-            tem.SetText(taskcondition.UnlockTheStar, taskcondition.UnlockTheDistance);
+            city.SetText(taskcondition.UnlockTheStar, taskcondition.UnlockTheDistance);
         }
     }
 

@@ -18,7 +18,7 @@ public class PlayingWindow : MonoBehaviour {
     public GameObject CountText;
     public static PlayingWindow Instance;
     private int kilometre;
-    private bool flag;
+    private bool isReviveTriggered;
     public CurrentData currentData;
 
     private float timingSpeed = 0.06f;
@@ -102,14 +102,14 @@ public class PlayingWindow : MonoBehaviour {
     }
 
     /// <summary>
-    /// The flag guards against a double callback: only the first ad-finished call revives, and it
-    /// stays set for the rest of the run, which allows one revive.
+    /// isReviveTriggered guards against a double callback: only the first ad-finished call revives,
+    /// and it stays set for the rest of the run, which allows one revive.
     /// </summary>
     public void ADFinishRevive()
     {
-        if (!flag)
+        if (!isReviveTriggered)
         {
-            flag = true;
+            isReviveTriggered = true;
             Revive();
         }
     }
@@ -146,7 +146,7 @@ public class PlayingWindow : MonoBehaviour {
 
     public  bool GetReviveJudge()
     {
-        return flag;
+        return isReviveTriggered;
     }
 
     private IEnumerator _timer()

@@ -58,30 +58,30 @@ public class SoundSys : MonoBehaviour
         {
             return;
         }
-        AudioClip temp = null;
+        AudioClip clip = null;
         switch (type)
         {
             case SoundType.SpeedUpClip:
-                temp = SpeedUpClip;
+                clip = SpeedUpClip;
                 break;
             case SoundType.StarClip:
-                temp = StarClip;
+                clip = StarClip;
                 break;
             case SoundType.StartTheCountdownClip:
-                temp = StartTheCountdownClip;
+                clip = StartTheCountdownClip;
                 break;
             case SoundType.GO:
-                temp = GoClip;
+                clip = GoClip;
                 break;
             case SoundType.crashClip:
-                temp = Crash;
+                clip = Crash;
                 break;
             default:
                 break;
         }
-        // A type with no matching case leaves temp null, and the null clip is still passed on to
+        // A type with no matching case leaves clip null, and the null clip is still passed on to
         // the clip overload.
-        PlaySound(temp, volume, pitch);
+        PlaySound(clip, volume, pitch);
     }
 
     /// <summary>
@@ -93,10 +93,10 @@ public class SoundSys : MonoBehaviour
         {
             listAudioSource = new List<AudioSource>();
         }
-        AudioSource[] temp = this.gameObject.GetComponents<AudioSource>();
-        for (int i = 0; i < temp.Length; i++)
+        AudioSource[] sources = this.gameObject.GetComponents<AudioSource>();
+        for (int i = 0; i < sources.Length; i++)
         {
-            listAudioSource.Add(temp[i]);
+            listAudioSource.Add(sources[i]);
         }
     }
 
@@ -112,14 +112,14 @@ public class SoundSys : MonoBehaviour
         {
             return;
         }
-        bool flag = false;
+        bool isPlayed = false;
         // Reuses the first idle AudioSource on this object, so a burst of effects is spread over
         // several sources instead of cutting one off.
         for (int i = 0; i < listAudioSource.Count; i++)
         {
             if (!listAudioSource[i].isPlaying)
             {
-                flag = true;
+                isPlayed = true;
                 listAudioSource[i].PlayOneShot(clip);
                 // Pitch and volume are set after PlayOneShot on a shared source, so they also
                 // carry over to whatever that source plays next.
@@ -130,7 +130,7 @@ public class SoundSys : MonoBehaviour
         }
         // Every source is busy, so a new one is added and kept in the pool; the pool only grows
         // and is never trimmed.
-        if (!flag)
+        if (!isPlayed)
         {
             AudioSource source = this.gameObject.AddComponent<AudioSource>();
             listAudioSource.Add(source);
